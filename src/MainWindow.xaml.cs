@@ -67,14 +67,14 @@ namespace MadoPitan
             // Otherwise the saved language choice is applied.
             if (!File.Exists(@"en-US\MadoPitan.resources.dll")) { LngSep.Visibility = ENGChk.Visibility = Visibility.Collapsed; MPcfg.MPCFG.ChkLngEng = false; }
             else M.LngEng.Execute(null);
-            // PresetItems has no default value, so it stays null until presets are saved. The list
-            // is then left unbound.
+            // PresetItems has no default value, so it stays null until presets are saved. The empty
+            // list is then bound.
             if (Settings.Default.PresetItems != null)
             {
                 try { PreSetItems.PreSetList = Settings.Default.PresetItems; }
                 catch (Exception e) { MessageBox.Show(e.Message, "LOAD - PresetItems", MessageBoxButton.OK, MessageBoxImage.Exclamation); }
-                CBox2.ItemsSource = PreSetItems.PreSetList;
             }
+            CBox2.ItemsSource = PreSetItems.PreSetList;
             Loaded += (s, e) =>
             {
                 MPM.MWLoad();
