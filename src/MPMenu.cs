@@ -142,21 +142,22 @@ namespace MadoPitan
 
             // One NewLine plus the literal CRLF leaves a blank line between the version and the OS
             // details.
-            sbVer.Append(Properties.Resources.MsgBox_VInfo_AppName + Environment.NewLine + "Version : " + appAssembly.GetName().Version + Environment.NewLine + "\r\n");
+            sbVer.Append(string.Format(Properties.Resources.MsgBox_VInfo_AppName, appAssembly.GetName().Name) + "Version : " + appAssembly.GetName().Version + Environment.NewLine + "\r\n");
 
             if (Environment.Is64BitOperatingSystem)
                 sbVer.Append("64bit OS / ");
             else
                 sbVer.Append("32bit OS / ");
 
+            System.Diagnostics.Process process = System.Diagnostics.Process.GetCurrentProcess();
             if (Environment.Is64BitProcess)
-                sbVer.Append("64bit " + Properties.Resources.MsgBox_VInfo_Process + Environment.NewLine);
+                sbVer.Append("64bit " + string.Format(Properties.Resources.MsgBox_VInfo_Process, process.ProcessName, process.Id) + Environment.NewLine);
             else
-                sbVer.Append("32bit " + Properties.Resources.MsgBox_VInfo_Process + Environment.NewLine);
+                sbVer.Append("32bit " + string.Format(Properties.Resources.MsgBox_VInfo_Process, process.ProcessName, process.Id) + Environment.NewLine);
 
-            sbVer.Append(Properties.Resources.MsgBox_VInfo_Culture + Thread.CurrentThread.CurrentCulture.DisplayName + Environment.NewLine);
-            sbVer.Append(Properties.Resources.MsgBox_VInfo_MachineName + Environment.MachineName + Environment.NewLine);
-            sbVer.Append(Properties.Resources.MsgBox_VInfo_UserName + Environment.UserName.ToString() + Environment.NewLine);
+            sbVer.Append(string.Format(Properties.Resources.MsgBox_VInfo_Culture, Thread.CurrentThread.CurrentCulture.DisplayName));
+            sbVer.Append(string.Format(Properties.Resources.MsgBox_VInfo_MachineName, Environment.MachineName));
+            sbVer.Append(string.Format(Properties.Resources.MsgBox_VInfo_UserName, Environment.UserName.ToString()));
             MessageBox.Show(sbVer.ToString(), Properties.Resources.Wnd_Title + " - Version");
         },
         //canExecute
