@@ -176,7 +176,7 @@ namespace MadoPitan
                 nStyle = GetWindowLongPtr32(hWnd, GWL_EXSTYLE);
             }
             //ツールウィンドウの場合は、スキップ
-            if (nStyle == WS_EX_TOOLWINDOW)
+            if ((nStyle & WS_EX_TOOLWINDOW) != 0)
             {
                 return;
             }
