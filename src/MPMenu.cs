@@ -48,10 +48,20 @@ namespace MadoPitan
             // The current main window values are copied into static fields because Window2 builds
             // its own PreSetMain, which reads them in its constructor; they must be set before the
             // dialog is created.
-            PreSetMain.TempWidth = Convert.ToInt32(param.TBox1.Text);
-            PreSetMain.TempHeight = Convert.ToInt32(param.TBox2.Text);
-            PreSetMain.TempLeft = Convert.ToInt32(param.TBox3.Text);
-            PreSetMain.TempTop = Convert.ToInt32(param.TBox4.Text);
+            try
+            {
+                PreSetMain.TempWidth = Convert.ToInt32(param.TBox1.Text);
+                PreSetMain.TempHeight = Convert.ToInt32(param.TBox2.Text);
+                PreSetMain.TempLeft = Convert.ToInt32(param.TBox3.Text);
+                PreSetMain.TempTop = Convert.ToInt32(param.TBox4.Text);
+            }
+            catch (Exception ex)
+            {
+                // An empty or non-numeric size or place box opens no dialog.
+                MessageBox.Show(ex.Message,
+                    "PreSetList - Input", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
             // With no preset selected the proposed name is empty, which leaves OK disabled until a
             // name is typed.
             PreSetMain.TempTitle = param.CBox2.SelectedIndex == -1 ? "" : PreSetItems.PreSetList[param.CBox2.SelectedIndex].NAME;

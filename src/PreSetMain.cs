@@ -106,12 +106,21 @@ namespace MadoPitan
         param =>
         {
             var IN = param.W2TBoxN.Text;
-            // int.Parse throws on empty or non-numeric text; nothing here catches that, so it
-            // reaches the app-wide handler.
-            var IW = int.Parse(param.W2TBoxW.Text);
-            var IH = int.Parse(param.W2TBoxH.Text);
-            var IT = int.Parse(param.W2TBoxT.Text);
-            var IL = int.Parse(param.W2TBoxL.Text);
+            int IW, IH, IT, IL;
+            try
+            {
+                IW = int.Parse(param.W2TBoxW.Text);
+                IH = int.Parse(param.W2TBoxH.Text);
+                IT = int.Parse(param.W2TBoxT.Text);
+                IL = int.Parse(param.W2TBoxL.Text);
+            }
+            catch (System.Exception ex)
+            {
+                // Empty or non-numeric text leaves the dialog open with no change to the list.
+                MessageBox.Show(ex.Message,
+                "PreSetData - Input", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
 
             //同名データがないかチェック
             for (int i = 0; i < PreSetItems.PreSetList.Count; i++)
