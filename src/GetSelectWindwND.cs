@@ -73,7 +73,7 @@ namespace MadoPitan
         /// <summary>
         /// プロセスのパス取得
         /// </summary>
-        [DllImport("Kernel32.dll")]
+        [DllImport("Kernel32.dll", SetLastError = true)]
         static extern uint QueryFullProcessImageName([In] IntPtr hProcess, [In] uint flags, [Out] StringBuilder text, [Out] out uint size);
         /// <summary>
         /// Returns the full image path of the process, or a text starting with "Error = " when the
@@ -150,7 +150,10 @@ namespace MadoPitan
         {
             if (IsWindowVisible(hWnd))
             {
-                PrintCaption(hWnd);
+                // A window whose process exits meanwhile is left out, and the listing goes on.
+                try { PrintCaption(hWnd); }
+                catch (ArgumentException) { }
+                catch (InvalidOperationException) { }
             }
             return true;
         }
@@ -200,13 +203,13 @@ namespace MadoPitan
             int ProcId;
             GetWindowThreadProcessId(hWnd, out ProcId);
             // Throws if the process has already exited between enumeration and this call; the
-            // exception is caught by GetWindwTitle and ends the listing.
+            // exception is caught by EnumerateWindowTitle, which leaves this window out.
             Process p = System.Diagnostics.Process.GetProcessById(ProcId);
             //ウィンドウのフレーム矩形の左座標で判断
             RECT DwmRect;
-            // Attribute 14 fills the frame rectangle; windows whose frame left edge is not 0 are
-            // skipped here.
-            DwmGetWindowAttribute(hWnd, 14, out DwmRect, Marshal.SizeOf(typeof(System.Windows.Rect)));
+            // Attribute 14 (DWMWA_CLOAKED) writes one DWORD, into left; a cloaked window gives
+            // non-zero and is skipped here.
+            DwmGetWindowAttribute(hWnd, 14, out DwmRect, Marshal.SizeOf(typeof(int)));
             if (DwmRect.left != 0)
             {
                 return;
@@ -259,7 +262,7 @@ namespace MadoPitan
             Process p = System.Diagnostics.Process.GetProcessById(ProcId);
             //ウィンドウのフレーム矩形の左座標で判断
             RECT DwmRect;
-            DwmGetWindowAttribute(hWnd, 14, out DwmRect, Marshal.SizeOf(typeof(System.Windows.Rect)));
+            DwmGetWindowAttribute(hWnd, 14, out DwmRect, Marshal.SizeOf(typeof(int)));
 
             //MicrosoftのModern UIアプリはプロセス名がApplicationFrameHostになるので本プロセスを探す
             if ((DwmRect.left == 0) && (p.ProcessName == "ApplicationFrameHost"))
