@@ -192,7 +192,7 @@ namespace MadoPitan
             MPcfg.MPCFG.ChkLngEng = ChkLngEngT;
 
         },
-        () => { if (!System.IO.File.Exists(@"en-US\MadoPitan.resources.dll")) { return false; } else { return true; } }));
+        () => { if (!System.IO.File.Exists(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"en-US\MadoPitan.resources.dll"))) { return false; } else { return true; } }));
 
         public void Close(object sender, ExecutedRoutedEventArgs e)
         {

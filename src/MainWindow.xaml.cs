@@ -45,7 +45,7 @@ namespace MadoPitan
             // input too. If that property is ever missing, GetProperty returns null and this line
             // throws.
             typeof(KeyboardNavigation).GetProperty("AlwaysShowFocusVisual", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true, null);  /*FocusVisualStyle*/
-            if (File.Exists("uiutl.dll"))
+            if (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "uiutl.dll")))
             {
                 MPcfg.MPCFG.STYLE_COLOR = Settings.Default?.Color;
                 try
@@ -65,7 +65,7 @@ namespace MadoPitan
             }
             // The English option is hidden and forced off unless the satellite assembly exists.
             // Otherwise the saved language choice is applied.
-            if (!File.Exists(@"en-US\MadoPitan.resources.dll")) { LngSep.Visibility = ENGChk.Visibility = Visibility.Collapsed; MPcfg.MPCFG.ChkLngEng = false; }
+            if (!File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"en-US\MadoPitan.resources.dll"))) { LngSep.Visibility = ENGChk.Visibility = Visibility.Collapsed; MPcfg.MPCFG.ChkLngEng = false; }
             else M.LngEng.Execute(null);
             // PresetItems has no default value, so it stays null until presets are saved. The empty
             // list is then bound.
