@@ -16,8 +16,8 @@ namespace MadoPitan
         private void App_DispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
             // TargetSite can be null, for example with some exceptions thrown from outside managed
-            // code, and that would throw inside this handler.
-            var tsName = e.Exception.TargetSite.Name;
+            // code; the name is then left empty.
+            var tsName = e.Exception.TargetSite?.Name;
             var emMsg = e.Exception.Message;
 
             if (MessageBox.Show(string.Format(MadoPitan.Properties.Resources.MsgBox_ExceptionMsg, tsName, emMsg),
