@@ -205,7 +205,7 @@ namespace MadoPitan
             // Throws if the process has already exited between enumeration and this call; the
             // exception is caught by EnumerateWindowTitle, which leaves this window out.
             Process p = System.Diagnostics.Process.GetProcessById(ProcId);
-            //ウィンドウのフレーム矩形の左座標で判断
+            //ウィンドウがクローク (DWMWA_CLOAKED) されているかで判断
             RECT DwmRect;
             // Attribute 14 (DWMWA_CLOAKED) writes one DWORD, into left; a cloaked window gives
             // non-zero and is skipped here.
@@ -260,7 +260,7 @@ namespace MadoPitan
             int ProcId;
             GetWindowThreadProcessId(hWnd, out ProcId);
             Process p = System.Diagnostics.Process.GetProcessById(ProcId);
-            //ウィンドウのフレーム矩形の左座標で判断
+            //ウィンドウがクローク (DWMWA_CLOAKED) されているかで判断
             RECT DwmRect;
             DwmGetWindowAttribute(hWnd, 14, out DwmRect, Marshal.SizeOf(typeof(int)));
 
